@@ -141,13 +141,13 @@ namespace AIEditor
         // Select the actor drawing tool
         private void btnCreateActor_Click(Object sender, EventArgs e)
         {
-            Engine.Draw.CurrentTool = AIDraw.DrawingTools.CREATE_ACTOR;
+            Engine.Draw.CurrentTool = AIDraw.DrawingTools.Actor;
         }
 
         // Select the square drawing tool
         private void btnCreateSquare_Click(Object sender, EventArgs e)
         {
-            Engine.Draw.CurrentTool = AIDraw.DrawingTools.CREATE_SQUARE;
+            Engine.Draw.CurrentTool = AIDraw.DrawingTools.Square;
         }
 
         private void btnPlay_Click(Object sender, EventArgs e)
@@ -163,9 +163,8 @@ namespace AIEditor
                 {
                     try
                     {
-                        // A global that is None in Python has no type here, so GetType throws; the
-                        // catch reports it and moves on to the next key.
-                        if (AIEngine.ScriptEngine.Globals[key].GetType().Name == "AIActor")
+                        // A global that is None in Python is null here, and not an actor.
+                        if (AIEngine.ScriptEngine.Globals[key]?.GetType().Name == "AIActor")
                         {
                             // An actor with no script selected makes SelectedItem null and throws;
                             // that actor is skipped with a message.
@@ -279,11 +278,11 @@ namespace AIEditor
                 try // Python expression/statement was entered
                 {
                     AIEngine.ScriptEngine.Execute(txtConsole.Text);
-                    // The confirmation is added before StreamConsoleData, which clears the list,
-                    // so it is not kept on screen.
-                    listConsole.Items.Add("Command Executed.");
                     // Read the memory stream to the console
                     StreamConsoleData();
+                    // Added after StreamConsoleData, which clears the list, so it stays under the
+                    // output.
+                    listConsole.Items.Add("Command Executed.");
                 }
                 catch (Exception ex)
                 {
@@ -313,10 +312,11 @@ namespace AIEditor
                 }
                 catch (Exception ex)
                 {
-                    MessageBox.Show("Scene script error: " + ex.Message);
-                    // The Play button is not reset here, so after a runtime error it still reads
-                    // "Stop" with playScene false; the next click only resets the button.
+                    // Stopped before the message box, as the timer still ticks while it is open.
+                    btnPlay.Content = "Play";
                     gameLoop = false;
+                    playScene = true;
+                    MessageBox.Show("Scene script error: " + ex.Message);
                 }
             }
             else

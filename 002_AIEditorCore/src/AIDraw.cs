@@ -27,6 +27,8 @@ namespace AIEditor.Core
         public DrawingTools CurrentTool = DrawingTools.Arrow;
         //Our drawing visual
         private DrawingVisual visual;
+        //Our grid's visual, kept apart so that a resize removes the old grid only
+        private DrawingVisual gridVisual;
         //Our last blank drawing visual (visual created on mouse_down used for getting the final image/dimension of our drawn shape)
         private Visual grabLastVisual;
         //Starting and Ending points of our mouse for the drawn object
@@ -105,7 +107,7 @@ namespace AIEditor.Core
         public void DrawBackground()
         {
             //Create a new drawing visual
-            visual = new DrawingVisual();
+            gridVisual = new DrawingVisual();
 
             //Store our background screen dimensions and some value containers
             int height = (int)drawScreen.RenderSize.Height / 10,
@@ -117,7 +119,7 @@ namespace AIEditor.Core
             float cntHeight = 0, cntWidth = 0, cntBenchmark = 0;
 
             //Grab our Rendering Content from the visual
-            using (DrawingContext dc = visual.RenderOpen())
+            using (DrawingContext dc = gridVisual.RenderOpen())
             {
                 //Draw our dividing lines.  This serves as our "Grid" for our drawing canvas
                 //The canvas is split into 10x10 sections which means our canvas is made up
@@ -178,7 +180,7 @@ namespace AIEditor.Core
                 }
             }
             //Add our drawing visual to our DrawingCanvas, so that it is displayed;
-            drawScreen.AddVisual(visual, false);
+            drawScreen.AddVisual(gridVisual, false);
             
         }
         /// <summary>
@@ -304,8 +306,8 @@ namespace AIEditor.Core
         public void DrawResizedBackground()
         {           
             // The old grid visual must be removed first, or the new one would stack on top of it
-            // on every resize.
-            drawScreen.DeleteVisual(visual, false);
+            // on every resize; the shapes' visuals stay.
+            drawScreen.DeleteVisual(gridVisual, false);
             DrawBackground();
         }
     }

@@ -40,7 +40,7 @@ namespace AIEditor.Core
                     // Actors are found by runtime type name, so only objects of a class named
                     // exactly AIActor get the new script entry; squares and other globals are
                     // skipped.
-                    if (ScriptEngine.Globals[keyValue].GetType().Name == "AIActor")
+                    if (ScriptEngine.Globals[keyValue]?.GetType().Name == "AIActor")
                     {
                         ((AIActor)ScriptEngine.Globals[keyValue]).ActorScript.Items.Add(valueKey);
                     }
