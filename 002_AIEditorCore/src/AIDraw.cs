@@ -108,6 +108,9 @@ namespace AIEditor.Core
         {
             //Create a new drawing visual
             gridVisual = new DrawingVisual();
+            //The line lists hold the current grid only
+            VerticalLines.Clear();
+            HorizontalLines.Clear();
 
             //Store our background screen dimensions and some value containers
             int height = (int)drawScreen.RenderSize.Height / 10,
@@ -191,12 +194,14 @@ namespace AIEditor.Core
         {
             // Resetting this makes the next preview skip deleting a visual that has already been
             // committed.
+            bool shapeDrawn = cleanupFirstVisual; //false when the mouse was not moved since mouse down
             cleanupFirstVisual = false; //Since our item has been created, we need to reset a flag which holds the count of how many times something has been created
             string key;        
             if (drawsquare)
             {
                 drawsquare = false; //no longer currently drawing a square
                 drawScreen.startTempVisual = false; //since we are no longer using temp visuals, lets makea  flag for that
+                if (!shapeDrawn) return; //a click without a drag draws no square, so there is nothing to commit
                 drawScreen.DeleteVisual(visual, true); //delete our current temp visual out of the drawscreen
                 drawScreen.AddVisual(grabLastVisual, false); //Add the image to our drawn canvas to make it look like we drew it
                 // The key uses the current global count, which includes imports and earlier
@@ -265,7 +270,7 @@ namespace AIEditor.Core
             {
                 Brush brush = drawingBrush;              
                 //Draw our square
-                dc.DrawRectangle(null, drawingPen, new Rect(fromMousePoint, ToPoint));
+                dc.DrawRectangle(brush, drawingPen, new Rect(fromMousePoint, ToPoint));
             }
             //Add our visual to our canvas
             drawScreen.AddVisual(visual, true);

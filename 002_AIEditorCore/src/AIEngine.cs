@@ -28,8 +28,9 @@ namespace AIEditor.Core
         {
             set
             {
-                // The filename is both key and value, so adding the same name twice makes
-                // Dictionary.Add throw before any combo box is updated.
+                // The filename is both key and value; a file imported again is already listed,
+                // and its script is read from the file when it runs.
+                if (ScriptFiles.ContainsKey(value)) return;
                 string valueKey = value; //The filename is used as its own key
 
                 ScriptFiles.Add(valueKey,value);

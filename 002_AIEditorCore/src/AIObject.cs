@@ -26,8 +26,7 @@ namespace AIEditor.Core
             set
             {
                 objectBrush = value;
-                // RedrawSquare uses only the pen, so a new brush causes a redraw but the box stays
-                // unfilled.
+                // RedrawSquare fills the box with the new brush.
                 RedrawSquare();
             }
         }
@@ -130,7 +129,7 @@ namespace AIEditor.Core
             using (DrawingContext dc = objectVisual.RenderOpen())
             {
                 Brush testBrush = objectBrush;
-                dc.DrawRectangle(null, objectPen, new Rect(objectFromPosition, objectToPosition));
+                dc.DrawRectangle(testBrush, objectPen, new Rect(objectFromPosition, objectToPosition));
             }
         }
     }
