@@ -128,8 +128,8 @@ namespace AIEditor.Core
             tviScript.Items.Add(actorScript);
             // Add returns the new item's index, which is used to fetch that actor node and attach
             // its Script child under the second child of the first root item.
-            int CharactersCount = ((TreeViewItem)((TreeViewItem)AIEngine.SceneTree.Items[0]).Items[1]).Items.Add(tvi);
-            ((TreeViewItem)((TreeViewItem)((TreeViewItem)AIEngine.SceneTree.Items[0]).Items[1]).Items[CharactersCount]).Items.Add(tviScript);
+            int characterIndex = ((TreeViewItem)((TreeViewItem)AIEngine.SceneTree.Items[0]).Items[1]).Items.Add(tvi);
+            ((TreeViewItem)((TreeViewItem)((TreeViewItem)AIEngine.SceneTree.Items[0]).Items[1]).Items[characterIndex]).Items.Add(tviScript);
         }
     }
 }

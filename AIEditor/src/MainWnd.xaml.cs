@@ -22,7 +22,7 @@ namespace AIEditor
     public partial class MainWnd : Window
     {
         public AIEditor.Core.AIEngine Engine;
-        private DispatcherTimer threadGameLoop;
+        private DispatcherTimer timerGameLoop;
         bool gameLoop = false;
         bool playScene = true;
         private MemoryStream consoleStream;
@@ -69,11 +69,11 @@ namespace AIEditor
             KeyUp += new KeyEventHandler(MainWnd_KeyUp);
 
             // Set up our game loop
-            threadGameLoop = new DispatcherTimer();
-            threadGameLoop.Tick += new EventHandler(threadGameLoop_Tick);
+            timerGameLoop = new DispatcherTimer();
+            timerGameLoop.Tick += new EventHandler(timerGameLoop_Tick);
             // 50 ms gives about 20 scene-script runs per second when each run finishes within the
             // interval.
-            threadGameLoop.Interval = new TimeSpan(0, 0, 0, 0, 50);
+            timerGameLoop.Interval = new TimeSpan(0, 0, 0, 0, 50);
 
             txtConsole.KeyDown += new KeyEventHandler(txtConsole_KeyDown);
         }
@@ -156,7 +156,7 @@ namespace AIEditor
             {
                 btnPlay.Content = "Stop";
                 // Compile all of the actor scripts first, but DO NOT execute yet
-                List<CompiledCode> actorScorpts = new List<CompiledCode>();
+                List<CompiledCode> actorScripts = new List<CompiledCode>();
                 // Globals is enumerated while scripts are only compiled here; executing is
                 // deferred to the next loop, so nothing adds globals during this enumeration.
                 foreach (String key in AIEngine.ScriptEngine.Globals.Keys)
@@ -169,7 +169,7 @@ namespace AIEditor
                             // An actor with no script selected makes SelectedItem null and throws;
                             // that actor is skipped with a message.
                             String scriptName = ((AIActor)(AIEngine.ScriptEngine.Globals[key])).ActorScript.SelectedItem.ToString();
-                            actorScorpts.Add(AIEngine.ScriptEngine.CompileFile(AIEngine.ScriptFiles[scriptName]));
+                            actorScripts.Add(AIEngine.ScriptEngine.CompileFile(AIEngine.ScriptFiles[scriptName]));
                         }
                     }
                     catch (Exception ex)
@@ -179,7 +179,7 @@ namespace AIEditor
                 }
 
                 // Execute all of the actor scripts
-                foreach (CompiledCode code in actorScorpts)
+                foreach (CompiledCode code in actorScripts)
                 {
                     try
                     {
@@ -204,7 +204,7 @@ namespace AIEditor
                         // without throwing, so a failing first run leaves the scene stopped.
                         playScene = false;
                         gameLoop = true;
-                        threadGameLoop.Start();
+                        timerGameLoop.Start();
                     }
                 }
                 catch (Exception ex)
@@ -294,7 +294,7 @@ namespace AIEditor
         }
 
         // Run the scene script once per frame while the scene is playing
-        public void threadGameLoop_Tick(object sender, EventArgs e)
+        public void timerGameLoop_Tick(object sender, EventArgs e)
         {
             // Clearing gameLoop is how both the Stop button and a script error end the loop; the
             // timer is disabled on the following tick.
@@ -321,7 +321,7 @@ namespace AIEditor
             }
             else
             {
-                threadGameLoop.IsEnabled = false;
+                timerGameLoop.IsEnabled = false;
             }
         }
     }
