@@ -268,9 +268,8 @@ namespace AIEditor.Core
             // still gives a positive size.
             using (DrawingContext dc = visual.RenderOpen())
             {
-                Brush brush = drawingBrush;              
                 //Draw our square
-                dc.DrawRectangle(brush, drawingPen, new Rect(fromMousePoint, ToPoint));
+                dc.DrawRectangle(drawingBrush, drawingPen, new Rect(fromMousePoint, ToPoint));
             }
             //Add our visual to our canvas
             drawScreen.AddVisual(visual, true);
@@ -291,9 +290,6 @@ namespace AIEditor.Core
         /// <param name="MousePosition">Current position of the mouse</param>
         public void DrawAnimation(Point MousePosition)
         {
-            //Position of the mouse on the canvas
-            Point canvasMousePosition = MousePosition;
-
             //animates constant drawing of whatever tool we are drawing.
             if (drawsquare) DrawSquare(MousePosition);
         }

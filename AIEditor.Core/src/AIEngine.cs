@@ -31,9 +31,7 @@ namespace AIEditor.Core
                 // The filename is both key and value; a file imported again is already listed,
                 // and its script is read from the file when it runs.
                 if (ScriptFiles.ContainsKey(value)) return;
-                string valueKey = value; //The filename is used as its own key
-
-                ScriptFiles.Add(valueKey,value);
+                ScriptFiles.Add(value,value); //The filename is used as its own key
 
                 //Add the script file listing to AIActor objects and the combobox
                 foreach (string keyValue in ScriptEngine.Globals.Keys)
@@ -43,14 +41,14 @@ namespace AIEditor.Core
                     // skipped.
                     if (ScriptEngine.Globals[keyValue]?.GetType().Name == "AIActor")
                     {
-                        ((AIActor)ScriptEngine.Globals[keyValue]).ActorScript.Items.Add(valueKey);
+                        ((AIActor)ScriptEngine.Globals[keyValue]).ActorScript.Items.Add(value);
                     }
 
                 }
         
                 // This runs after the actors are updated, so the scene combo box only gets the
                 // name once the dictionary add has succeeded.
-                ComboSceneScript.Items.Add(valueKey);
+                ComboSceneScript.Items.Add(value);
 
             }
         
@@ -77,7 +75,7 @@ namespace AIEditor.Core
             ScriptEngine = new PythonEngine();
 
             //Load our AIEditor.Core dll into the script engine
-            ScriptEngine.LoadAssembly(System.Reflection.Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory.ToString() + "\\AIEditor.Core.dll"));
+            ScriptEngine.LoadAssembly(System.Reflection.Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + "\\AIEditor.Core.dll"));
 
             //Load the absolute required dll's
             AddAssembly(System.Reflection.Assembly.LoadWithPartialName("System"));
@@ -96,8 +94,7 @@ namespace AIEditor.Core
             //Add all of our variable globals
             AddVariable("drawScreen", drawScreen);
             // Key.None gives scripts a "key" global that is already defined before any key press.
-            System.Windows.Input.Key key = System.Windows.Input.Key.None;
-            AddVariable("key", key);
+            AddVariable("key", System.Windows.Input.Key.None);
            
              
             

@@ -128,8 +128,7 @@ namespace AIEditor.Core
             // added on top.
             using (DrawingContext dc = objectVisual.RenderOpen())
             {
-                Brush testBrush = objectBrush;
-                dc.DrawRectangle(testBrush, objectPen, new Rect(objectFromPosition, objectToPosition));
+                dc.DrawRectangle(objectBrush, objectPen, new Rect(objectFromPosition, objectToPosition));
             }
         }
     }

@@ -79,7 +79,7 @@ namespace AIEditor.Core
                 visuals.Add(visual);                
             }
             this.AddVisualChild(visual);
-            this.AddLogicalChild((System.Object)visual);
+            this.AddLogicalChild(visual);
         }
         /// <summary>
         /// Deletes a visual from our canvas
@@ -103,7 +103,7 @@ namespace AIEditor.Core
             // Every visual must also be detached from the visual and logical tree, or it would
             // still be parented to the canvas.
             this.RemoveVisualChild(visual);
-            this.RemoveLogicalChild((System.Object)visual);
+            this.RemoveLogicalChild(visual);
         }
     }
 }
